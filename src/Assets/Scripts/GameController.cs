@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public enum GameState
+{
+		TUTORIAL,
+		START_MENU,
+		PLAY,
+		PAUSE,
+		CREDITS,
+		BOSS_COME_IN,
+		BOSS_LEVEL_1,
+		BOSS_LEVEL_2,
+		BOSS_LEVEL_3,
+		SWITCH_WEAPON_1,
+		SWITCH_WEAPON_2,
+		SWITCH_WEAPON_3,
+		GAME_OVER,
+		WAITING,
+		REVIVING,
+		BOSS_DEATH}
+;

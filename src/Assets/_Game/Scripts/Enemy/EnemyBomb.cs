@@ -1,0 +1,117 @@
+using UnityEngine;
+
+public class EnemyBombBehaviour : EnemyBehaviourBase {
+	
+	public 	float smooth = 1;
+	
+	// Use this for initialization
+	void Start () 
+	{
+		base.Start();
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{	
+		CheckDistance();
+		
+		if(GameController.GameControllerProperties.GetCurrentGameState() == GameState.GAME_OVER || GameController.GameControllerProperties.GetCurrentGameState() == GameState.BOSS_DEATH)
+		{
+			Destroy(gameObject);
+		}
+		
+		if(GameController.GameControllerProperties.GetCurrentGameState() == GameState.PLAY || GameController.GameControllerProperties.GetCurrentGameState() == GameState.BOSS_LEVEL_1 
+			|| GameController.GameControllerProperties.GetCurrentGameState() == GameState.BOSS_LEVEL_2 || GameController.GameControllerProperties.GetCurrentGameState() == GameState.BOSS_LEVEL_3)
+		{
+			myTransform.position = Vector3.MoveTowards(myTransform.position, GameObject.FindGameObjectWithTag("Player").transform.position, smooth * Time.deltaTime);
+			rigidbody2D.isKinematic = false;
+			
+			if(GetComponentInChildren<HealthBar>().canExplode || countHit >= 1)
+			{
+				AutoDestroy();
+			}
+			
+			if(countHit >=1)
+			{
+				scoreCounter.countKilledEnemies++;
+				scoreCounter.countBombs++;
+				if(PlayerPrefs.GetInt("IdAchievements") == 0)
+				{
+					PlayerPrefs.SetInt("IdAchievements", 1);
+					SocialAPI.SocialApiProperties.RequestAchievements(PlayerPrefs.GetInt("IdAchievements"));
+				}
+			}
+		}
+		else
+		{
+			rigidbody2D.isKinematic = true;
+		}
+	}
+	
+	void AutoDestroy()
+	{
+		for(int i=0; i < explosionParticle.Length; i++ )
+		{
+			Instantiate(explosionParticle[i], myTransform.position, explosionParticle[i].transform.rotation);
+		}
+		SoundManager.PlaySound(SoundState.ENEMY_EXPLOSION);
+		Destroy(gameObject);
+	}
+	
+	public override void OnTriggerEnter2D(Collider2D coll) 
+	{
+		if (coll.gameObject.tag == "Player")
+		{
+			if(GameController.GameControllerProperties.GetCurrentGameState() == GameState.PLAY || GameController.GameControllerProperties.GetCurrentGameState() == GameState.BOSS_LEVEL_1 
+				|| GameController.GameControllerProperties.GetCurrentGameState() == GameState.BOSS_LEVEL_2 || GameController.GameControllerProperties.GetCurrentGameState() == GameState.BOSS_LEVEL_3)
+			{
+				if(coll.gameObject.GetComponentInParent<PlayerBehaviour>().usingForceCamp == false)
+				{
+					if(PlayerPrefs.GetInt("CountHit") < 3)
+					{
+						PlayerPrefs.SetInt("CountHit", PlayerPrefs.GetInt("CountHit") + 1);
+					}
+					coll.gameObject.GetComponentInParent<PlayerBehaviour>().canHitAnimation = true;
+					PlayerPrefs.SetInt("CountLife", PlayerPrefs.GetInt("CountLife") - 1);
+					SoundManager.PlaySound(SoundState.ENEMY_EXPLOSION);
+					for(int i=0; i < explosionParticle.Length; i++ )
+					{
+						Instantiate(explosionParticle[i], myTransform.position, transform.rotation);
+					}
+					if(scoreCounter.score > 0)
+					{
+						scoreCounter.score+= - 10;
+						Instantiate(showHitScore[0], myTransform.position, transform.rotation);	
+					}
+					PlayerPrefs.SetInt("IdAchievements", 3);
+					SocialAPI.SocialApiProperties.RequestAchievements(PlayerPrefs.GetInt("IdAchievements"));
+					scoreCounter.countKilledEnemies++;
+					scoreCounter.countBombs++;
+				}
+				Destroy(gameObject);
+			}
+		}
+		if (coll.gameObject.tag == "ForceCamp")
+		{
+			if(GameController.GameControllerProperties.GetCurrentGameState() == GameState.PLAY || GameController.GameControllerProperties.GetCurrentGameState() == GameState.BOSS_LEVEL_1 
+				|| GameController.GameControllerProperties.GetCurrentGameState() == GameState.BOSS_LEVEL_2 || GameController.GameControllerProperties.GetCurrentGameState() == GameState.BOSS_LEVEL_3)
+			{
+				if(coll.gameObject.GetComponentInParent<PlayerBehaviour>().usingForceCamp == true)
+				{
+					SoundManager.PlaySound(SoundState.ENEMY_EXPLOSION);
+					SoundManager.PlaySound(SoundState.HIT_CAMP_FORCE);
+					for(int i=0; i < explosionParticle.Length; i++ )
+					{
+						Instantiate(explosionParticle[i], myTransform.position, explosionParticle[i].transform.rotation);
+					}
+					scoreCounter.score+= 20;		
+					scoreCounter.countKilledEnemies++;
+					scoreCounter.countBombs++;
+					Instantiate(showHitScore[1], myTransform.position, transform.rotation);
+					coll.gameObject.GetComponentInParent<PlayerBehaviour>().countHitForceCamp++;
+				}
+				Destroy(gameObject);
+			}
+		}
+	}
+}
