@@ -17,5 +17,5 @@ public enum GameState
 		GAME_OVER,
 		WAITING,
 		REVIVING,
-		BOSS_DEATH}
+		BOSS_DEATH, INIT_LEVEL_1}
 ;

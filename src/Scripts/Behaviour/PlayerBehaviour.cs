@@ -1,4 +1,4 @@
-using SocialAPI;
+using static SocialAPI;
 using UnityEngine;
 
 [RequireComponent(typeof(CharacterController))]
