@@ -1,6 +1,5 @@
 // Stand-in for the Facebook Unity SDK: FB sign-in, feed posts and app requests recorded and answered with JSON results, and MiniJSON parsing via System.Text.Json.
 using System.Collections.Generic;
-using System.Globalization;
 using System.Text.Json;
 
 namespace Facebook
@@ -200,13 +199,7 @@ namespace Facebook.MiniJSON
 					{
 						return whole;
 					}
-					double number;
-					if (element.TryGetDouble(out number))
-					{
-						return number;
-					}
-					// Too large for a double: parse it the plain way (gives infinity).
-					return double.Parse(element.GetRawText(), CultureInfo.InvariantCulture);
+					return element.GetDouble();
 				case JsonValueKind.True:
 					return true;
 				case JsonValueKind.False:

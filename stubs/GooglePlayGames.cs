@@ -58,11 +58,15 @@ namespace GooglePlayGames
 			UnityEngine.Debug.Log("Play Games platform activated");
 		}
 
-		// For tests: forget the instance (signed out, nothing recorded) and put back the default platform.
+		// For tests: a new instance (signed out, nothing recorded), which stays the active platform if this one was.
 		public static void Reset()
 		{
+			bool active = UnityEngine.Social.Active == instance;
 			instance = null;
-			UnityEngine.Social.Active = new LocalPlatform();
+			if (active)
+			{
+				UnityEngine.Social.Active = Instance;
+			}
 		}
 
 		public void Authenticate(Action<bool> callback, bool silent)

@@ -515,7 +515,8 @@ namespace UnityEngine
 				bool script = typeof(MonoBehaviour).IsAssignableFrom(type);
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (script && !field.IsPublic)
+					// A read-only field (such as an Animator's parameters) is the copy's own, made when it was created.
+					if ((script && !field.IsPublic) || field.IsInitOnly)
 					{
 						continue;
 					}
