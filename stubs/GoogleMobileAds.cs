@@ -37,18 +37,12 @@ namespace GoogleMobileAds.Api
 
 	public class BannerView
 	{
-		public string AdUnitId { get; }
-		public AdSize Size { get; }
-		public AdPosition Position { get; }
 		public bool IsLoaded { get; private set; }
 		public bool IsShown { get; private set; }
 		public bool IsDestroyed { get; private set; }
 
 		public BannerView(string adUnitId, AdSize size, AdPosition position)
 		{
-			AdUnitId = adUnitId;
-			Size = size;
-			Position = position;
 			UnityEngine.Debug.Log("AdMob banner created: " + adUnitId + " (" + size.Width + "x" + size.Height + ", " + position + ")");
 		}
 

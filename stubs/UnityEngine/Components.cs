@@ -14,13 +14,10 @@ namespace UnityEngine
 
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public void SetTrigger(string name) { parameters[name] = true; }
-		public void ResetTrigger(string name) { parameters[name] = false; }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
 
 		public bool GetBool(string name) { return parameters.TryGetValue(name, out object value) && value is bool b && b; }
-		public int GetInteger(string name) { return parameters.TryGetValue(name, out object value) && value is int i ? i : 0; }
-		public float GetFloat(string name) { return parameters.TryGetValue(name, out object value) && value is float f ? f : 0f; }
 
 		public void Play(string stateName)
 		{

@@ -120,15 +120,6 @@ namespace UnityEngine
 			}
 		}
 
-		// Sends a message, such as OnApplicationFocus, to every running script.
-		public static void Broadcast(string methodName, params object[] args)
-		{
-			foreach (MonoBehaviour script in RunningScripts())
-			{
-				Call(script, methodName, args);
-			}
-		}
-
 		internal static void Register(GameObject go)
 		{
 			objects.Add(go);

@@ -139,12 +139,6 @@ namespace UnityEngine
 			get { return selfActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
 
-		// A prefab is a template: the frame loop does not run it and Find does not see it.
-		public bool IsPrefab
-		{
-			get { return transform.root.gameObject.isPrefab; }
-		}
-
 		public void SetActive(bool value)
 		{
 			selfActive = value;
@@ -357,13 +351,6 @@ namespace UnityEngine
 		public Transform root
 		{
 			get { return parentTransform == null ? this : parentTransform.root; }
-		}
-
-		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild(int index)
-		{
-			return children[index];
 		}
 
 		public IEnumerator GetEnumerator()

@@ -156,7 +156,6 @@ namespace UnityEngine
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class Debug
@@ -180,14 +179,10 @@ namespace UnityEngine
 
 		readonly Task request;
 
-		public string url { get; private set; }
 		public string error { get; private set; }
-		public string text { get; private set; }
-		public bool isDone { get { return request.IsCompleted; } }
 
 		public WWW(string url)
 		{
-			this.url = url;
 			request = Fetch(redirectTo == null ? new Uri(url) : new Uri(redirectTo, new Uri(url).PathAndQuery));
 		}
 
@@ -198,7 +193,6 @@ namespace UnityEngine
 				using (HttpResponseMessage response = await client.GetAsync(address).ConfigureAwait(false))
 				{
 					response.EnsureSuccessStatusCode();
-					text = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
 				}
 			}
 			catch (Exception e)
