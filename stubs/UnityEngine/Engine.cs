@@ -441,17 +441,7 @@ namespace UnityEngine
 			}
 			Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
 			List<(Component, Component)> pairs = new List<(Component, Component)>();
-			bool wasBuilding = building;
-			building = true;
-			GameObject copy;
-			try
-			{
-				copy = Copy(source, null, copies, pairs);
-			}
-			finally
-			{
-				building = wasBuilding;
-			}
+			GameObject copy = Copy(source, null, copies, pairs);
 			foreach (var (from, to) in pairs)
 			{
 				CopyFields(from, to, copies);
