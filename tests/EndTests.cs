@@ -196,7 +196,8 @@ public class EndTests
 
 		game = Play.Start("Start_Menu");
 		game.Frames(1);
-		FacebookBehaviour.FacebookBehaviourProperties.FacebookLogin();
+		game.Tap(0f, -4f);
+		game.Frames(1);
 		Assert.True(FB.IsLoggedIn);
 		Assert.Equal(new[] { "Invite your friends and earn scores!" }, FB.Requests);
 		Assert.Empty(FB.Feeds);

@@ -57,6 +57,13 @@ public class StartMenuController : MonoBehaviour
 								menuButtons [1].canDo = 0;
 						}
 
+						if (menuButtons [2].canDo == 1) {
+								SoundManager.PlaySound (SoundState.BUTTON_CLIC);
+
+								FacebookBehaviour.FacebookBehaviourProperties.FacebookLogin ();
+								menuButtons [2].canDo = 0;
+						}
+
 						if (menuButtons [5].canDo == 1) {
 								SoundManager.PlaySound (SoundState.BUTTON_CLIC);
 
