@@ -7,6 +7,12 @@ public static class Program
 	{
 		// The same input plays the same game.
 		UnityEngine.Random.InitState(1);
+		// WEB_CHECK points the game's web check at a server on this machine.
+		string webCheck = Environment.GetEnvironmentVariable("WEB_CHECK");
+		if (!string.IsNullOrEmpty(webCheck))
+		{
+			UnityEngine.WWW.redirectTo = new Uri(webCheck);
+		}
 		Host host;
 		try
 		{
