@@ -36,13 +36,7 @@ namespace UnityEngine
 
 		public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
 		{
-			Vector2 toTarget = target - current;
-			float distance = toTarget.magnitude;
-			if (distance <= maxDistanceDelta || distance == 0f)
-			{
-				return target;
-			}
-			return current + toTarget / distance * maxDistanceDelta;
+			return Vector3.MoveTowards(current, target, maxDistanceDelta);
 		}
 
 		public override bool Equals(object other) { return other is Vector2 v && x == v.x && y == v.y; }
