@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Facebook;
 using GooglePlayGames;
 using UnityEngine;
@@ -50,11 +51,25 @@ public class EndTests
 
 		Until(game, () => Play.State == GameState.BOSS_DEATH, 15f, "X");
 		Assert.Equal(101, boss.countHit);
+		int kills = Play.Score.countKilledEnemies;
 		Assert.True(boss.crack[2].activeSelf);
 		Assert.True(boss.bossParticles[2].activeSelf);
 		Until(game, () => Play.State == GameState.GAME_OVER, 5f);
 		Assert.Equal("BossDeadthLevel_1", boss.GetComponent<Animator>().lastPlayedState);
+		Assert.Equal(kills, Play.Score.countKilledEnemies);
 		Assert.Empty(Engine.Exceptions);
+
+		foreach (var (level, fight, hits) in new[] { ("Level_2", GameState.BOSS_LEVEL_2, 130), ("Level_3", GameState.BOSS_LEVEL_3, 150) })
+		{
+			game = Play.Start(level);
+			SkipWaves();
+			Until(game, () => Play.State == fight, 5f);
+			kills = Play.Score.countKilledEnemies;
+			Play.Find<BossBehaviourBase>().countHit = hits;
+			Until(game, () => Play.State == GameState.GAME_OVER, 5f);
+			game.Frames(10);
+			Assert.Equal(kills + 1, Play.Score.countKilledEnemies);
+		}
 	}
 
 	[Fact]
@@ -156,6 +171,10 @@ public class EndTests
 		Assert.False(ranking.winObjects.activeSelf);
 		Assert.False(ranking.gameOverButtons[3].gameObject.activeSelf);
 		Assert.True(Play.Banner.IsShown);
+		game.Frames(60);
+		Assert.Single(Regex.Matches(Play.Output, "AdMob banner shown"));
+		Engine.Focus(false);
+		Assert.Equal(GameState.GAME_OVER, Play.State);
 
 		game.Tap(0f, -2f);
 		game.Hold(0.4f);

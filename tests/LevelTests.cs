@@ -262,6 +262,12 @@ public class LevelTests
 		game.Frames(1);
 		game.Hold(0.1f, "Start");
 		Assert.Equal(GameState.PLAY, Play.State);
+		Engine.Focus(false);
+		Assert.Equal(GameState.PAUSE, Play.State);
+		Engine.Focus(false);
+		game.Frames(1);
+		game.Hold(0.1f, "Start");
+		Assert.Equal(GameState.PLAY, Play.State);
 
 		game.Tap(8.2f, 4.4f);
 		game.Frames(1);

@@ -120,6 +120,15 @@ namespace UnityEngine
 			}
 		}
 
+		// The app loses or gets the focus: each running script hears OnApplicationFocus.
+		public static void Focus(bool focus)
+		{
+			foreach (MonoBehaviour script in RunningScripts())
+			{
+				Call(script, "OnApplicationFocus", focus);
+			}
+		}
+
 		internal static void Register(GameObject go)
 		{
 			objects.Add(go);

@@ -25,6 +25,7 @@ public class RankingManager : MonoBehaviour
 	[HideInInspector]public float curretTimeToRevive;
 	public TextMesh showTimeToRevive;
 	public GameObject fadeRevive;
+	bool rankingSent;
 
 	void Start()
 	{
@@ -148,9 +149,10 @@ public class RankingManager : MonoBehaviour
 			ShowTextRanking[3].text = "+" + scoreCounter.bonus.ToString();
 			ShowTextRanking[7].text = "+" + scoreCounter.bonus.ToString();
 
-			if(PlayerPrefs.GetInt("CountLife") <= 0)
+			if(PlayerPrefs.GetInt("CountLife") <= 0 && !rankingSent)
 			{
 				
+				rankingSent = true;
 				SaveScore(scoreCounter.score);
 				SocialAPI.SocialApiProperties.SendScoresLeaderboard (scoreCounter.score);
 				SocialAPI.SocialApiProperties.SendKilledEnemiesLeaderboard(scoreCounter.countKilledEnemies);
@@ -158,10 +160,11 @@ public class RankingManager : MonoBehaviour
 				Invoke("ShowRankingLoseObjects", 1f);
 			}
 
-			else if(Application.loadedLevelName == "Level_1")
+			else if(Application.loadedLevelName == "Level_1" && !rankingSent)
 			{
 				if(FindObjectOfType<BossLevel_1Behaviour>().countHit >= 101)
 				{
+					rankingSent = true;
 					ShowRankingWinObjects();
 					
 					SaveScore(scoreCounter.score);
@@ -177,10 +180,11 @@ public class RankingManager : MonoBehaviour
 				}
 			}
 
-			else if(Application.loadedLevelName == "Level_2")
+			else if(Application.loadedLevelName == "Level_2" && !rankingSent)
 			{
 				if(FindObjectOfType<BossLevel_2Behaviour>().countHit >= 130)
 				{
+					rankingSent = true;
 					ShowRankingWinObjects();
 					
 					SaveScore(scoreCounter.score);
@@ -196,10 +200,11 @@ public class RankingManager : MonoBehaviour
 				}
 			}
 
-			else if(Application.loadedLevelName == "Level_3")
+			else if(Application.loadedLevelName == "Level_3" && !rankingSent)
 			{
 				if(FindObjectOfType<BossLevel_3Behaviour>().countHit >= 150)
 				{
+					rankingSent = true;
 					ShowRankingWinObjects();
 					
 					SaveScore(scoreCounter.score);

@@ -71,7 +71,7 @@ public class BossLevel_1Behaviour : BossBehaviourBase {
 	// Update is called once per frame
 	void Update () {
 
-		if(countHit >= 101){
+		if(countHit >= 101 && GameController.GameControllerProperties.GetCurrentGameState () == GameState.BOSS_LEVEL_1){
 			
 			SocialAPI.SocialApiProperties.SendScoresLeaderboard(scoreCounter.score);
 			scoreCounter.countKilledEnemies++;

@@ -64,7 +64,7 @@ public class BossLevel_2Behaviour : BossBehaviourBase {
 	// Update is called once per frame
 	void Update () {
 
-		if(countHit >= 130){
+		if(countHit >= 130 && GameController.GameControllerProperties.GetCurrentGameState () == GameState.BOSS_LEVEL_2){
 			
 			SocialAPI.SocialApiProperties.SendScoresLeaderboard(scoreCounter.score);
 			scoreCounter.countKilledEnemies++;

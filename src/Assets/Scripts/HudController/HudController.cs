@@ -23,7 +23,7 @@ public class HudController : MonoBehaviour {
     {
         if (!focus)
         {
-            if (GameController.GameControllerProperties.GetCurrentGameState() != GameState.WAITING && GameController.GameControllerProperties.GetCurrentGameState() != GameState.REVIVING)
+            if (GameController.GameControllerProperties.GetCurrentGameState() == GameState.PLAY || GameController.GameControllerProperties.GetCurrentGameState() == GameState.BOSS_LEVEL_1 || GameController.GameControllerProperties.GetCurrentGameState() == GameState.BOSS_LEVEL_2 || GameController.GameControllerProperties.GetCurrentGameState() == GameState.BOSS_LEVEL_3)
             {
                 PauseGame();
             }

@@ -95,7 +95,7 @@ public class BossLevel_3Behaviour : BossBehaviourBase
 
 	void Update ()
 	{
-		if (countHit >= 150)
+		if (countHit >= 150 && GameController.GameControllerProperties.GetCurrentGameState() == GameState.BOSS_LEVEL_3)
 		{
 			SocialAPI.SocialApiProperties.SendScoresLeaderboard(scoreCounter.score);
 
