@@ -31,7 +31,7 @@ public static class Play
 		}
 		foreach (var (type, field) in new[] {
 			(typeof(GameController), "gameControllerInstance"),
-			(typeof(SocialAPI), "socialApiIsntance"),
+			(typeof(SocialAPI), "socialApiInstance"),
 			(typeof(AdMobController), "adMobControllerInstance"),
 			(typeof(FacebookBehaviour), "facebookBehaviourInstance") })
 		{

@@ -189,9 +189,9 @@ public class BossLevel_3Behaviour : BossBehaviourBase
 				{
 					canFollowWayPointLeft = false;
 
-					int sortWay_1 = Random.Range(0, 4);
+					int sort = Random.Range(0, 4);
 
-					if (sortWay_1 == 0 ||sortWay_1 == 1)
+					if (sort == 0 ||sort == 1)
 					{
 						followUp = true;
 						followDown = false;
@@ -495,25 +495,25 @@ public class BossLevel_3Behaviour : BossBehaviourBase
 		objectsToHide[2].transform.localScale = new Vector3(1, 1, 1);
 	}
 
-	public void ShotBulletLeft (GameObject bullet, Transform bulletPosition, GameObject triggerParticle)
+	public void ShotBulletLeft (GameObject bullet, Transform bulletPosition, GameObject particle)
 	{
 		SoundManager.PlaySound(SoundState.BOSS_SHOT);
 		Instantiate(bullet, bulletPosition.position, bulletPosition.rotation);
-		Instantiate(triggerParticle, bulletPosition.position, triggerParticle.transform.rotation);
+		Instantiate(particle, bulletPosition.position, particle.transform.rotation);
 	}
 
-	public void ShotBullet (GameObject bullet, Transform bulletPosition, GameObject triggerParticle)
+	public void ShotBullet (GameObject bullet, Transform bulletPosition, GameObject particle)
 	{
 		SoundManager.PlaySound(SoundState.BOSS_SHOT);
 		Instantiate(bullet, bulletPosition.position, bulletPosition.rotation);
-		Instantiate(triggerParticle, bulletPosition.position, triggerParticle.transform.rotation);
+		Instantiate(particle, bulletPosition.position, particle.transform.rotation);
 	}
 
-	public void ShotBulletBigRight (GameObject bullet, Transform bulletPosition, GameObject triggerParticle)
+	public void ShotBulletBigRight (GameObject bullet, Transform bulletPosition, GameObject particle)
 	{
 		SoundManager.PlaySound(SoundState.BOSS_BIG_WEAPON);
 		Instantiate(bullet, bulletPosition.position, bulletPosition.rotation);
-		Instantiate(triggerParticle, bulletPosition.position, triggerParticle.transform.rotation);
+		Instantiate(particle, bulletPosition.position, particle.transform.rotation);
 	}
 
 	public override void OnTriggerEnter2D (Collider2D coll)

@@ -25,7 +25,7 @@ public class PlayerBehaviour : MonoBehaviour
     private Transform _mainCameraTransform;
     #endregion
 
-    #region Bullut
+    #region Bullet
 
     public GameObject[] bullet;
     public Transform[] bulletPosition;
@@ -43,7 +43,7 @@ public class PlayerBehaviour : MonoBehaviour
     public bool canHitAnimation;
     #endregion
 
-    #region MissilPowr
+    #region MissilePower
 
     private float currentTimeMissil;
     public int countMissil;

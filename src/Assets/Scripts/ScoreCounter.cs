@@ -40,7 +40,7 @@ public class ScoreCounter : MonoBehaviour
 	private bool canInstantiateExtraLifeBoss_3 = true;
 
 	private WWW www;
-	private bool conected;
+	private bool connected;
 	
 	[HideInInspector]public GameState lastGameState;
 
@@ -48,7 +48,7 @@ public class ScoreCounter : MonoBehaviour
 	void Start () 
 	{	
 		www = new WWW("https://www.google.com");
-		StartCoroutine(CheckConniction());
+		StartCoroutine(CheckConnection());
 		
 		showScore.text = score.ToString();
 		showBestScore.text = PlayerPrefs.GetInt("GetScore").ToString();
@@ -150,7 +150,7 @@ public class ScoreCounter : MonoBehaviour
 
 			if(PlayerPrefs.GetInt("CountLife") <= 0)
 			{
-				if(PlayerPrefs.GetInt("CountAd") == 0 && conected && FindObjectOfType<AdManager>().CheckIsReady())
+				if(PlayerPrefs.GetInt("CountAd") == 0 && connected && FindObjectOfType<AdManager>().CheckIsReady())
 				{	
 					if(GameController.GameControllerProperties.GetCurrentGameState() == GameState.PLAY)
 					{
@@ -198,7 +198,7 @@ public class ScoreCounter : MonoBehaviour
 		}
 	}
 	
-	IEnumerator CheckConniction () 
+	IEnumerator CheckConnection () 
 	{
 		yield return www;
 		
@@ -210,7 +210,7 @@ public class ScoreCounter : MonoBehaviour
 		else 
 		{
 			print("connected to internet");
-			conected = true;
+			connected = true;
 		}
 	}
 }

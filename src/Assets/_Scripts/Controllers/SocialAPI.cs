@@ -33,18 +33,18 @@ public class SocialAPI
 		PlayGamesPlatform.Activate();
 	}
 
-	private static SocialAPI socialApiIsntance = null;
+	private static SocialAPI socialApiInstance = null;
 
 	public static SocialAPI SocialApiProperties 
 	{
 		get
 		{
-			if(socialApiIsntance == null)
+			if(socialApiInstance == null)
 			{
-				socialApiIsntance = new SocialAPI();
+				socialApiInstance = new SocialAPI();
 			}
 
-			return  socialApiIsntance;
+			return  socialApiInstance;
 		}
 	}
 	
@@ -339,11 +339,11 @@ public class SocialAPI
 		}
 	}
 
-	public void AllStarsAchievement(int counStars)
+	public void AllStarsAchievement(int countStars)
 	{
 		if(UnityEngine.Social.Active.localUser.authenticated)
 		{
-			if(counStars >= 200)
+			if(countStars >= 200)
 			{
 				UnityEngine.Social.Active.ReportProgress(allStarsAchievement, 100.0f, (bool success) => 
 				{
