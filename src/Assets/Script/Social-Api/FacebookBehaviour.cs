@@ -105,8 +105,7 @@ public class FacebookBehaviour
 	private void ShareOnFacebook()
 	{
 		string texto = "My Scores: ";
-		int getscore = PlayerPrefs.GetInt("GetScore");
-		texto+= getscore.ToString();
+		texto+= PlayerPrefs.GetInt("GetScore").ToString();
 		
 		FB.Feed(
 			linkCaption: texto, 
@@ -120,14 +119,13 @@ public class FacebookBehaviour
 
 	private void InviteFriend()
 	{
-			FacebookDelegate delIn = InviteFriendCallback;
 			FB.AppRequest(message:"Invite your friends and earn scores!",
 		        filters: null,
         		excludeIds: null, 
 		        maxRecipients: null, 
 		        data: string.Empty, 
 		        title: string.Empty, 
-		        callback: delIn); 
+		        callback: InviteFriendCallback); 
 		
 	}
 
