@@ -358,7 +358,7 @@ public static class Scenes
 				go.AddComponent<Rigidbody2D>();
 				EnemyBombBehaviour bomb = go.AddComponent<EnemyBombBehaviour>();
 				bomb.smooth = 2.5f;
-				// The bar's width falls by 2 each second from 8: below 0 after 4 s, the bomb explodes.
+				// The bar's width falls by 2 each second from 8: at 0 after 4 s, the bomb explodes.
 				GameObject bar = Make("health_bar", go, 0f, 0f);
 				bar.AddComponent<CircleCollider2D>().radius = 0.01f;
 				HealthBar health = bar.AddComponent<HealthBar>();

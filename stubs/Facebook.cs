@@ -1,4 +1,4 @@
-// Stand-in for the Facebook Unity SDK: FB sign-in, feed posts and app requests recorded and answered with JSON results, and MiniJSON parsing via System.Text.Json.
+// Stand-in for the Facebook Unity SDK: FB sign-in, feed posts and app requests recorded and answered with JSON results (or cancelled), and MiniJSON parsing via System.Text.Json.
 using System.Collections.Generic;
 using System.Text.Json;
 
@@ -52,6 +52,9 @@ namespace Facebook
 		public static List<FeedPost> Feeds { get; } = new List<FeedPost>();
 		public static List<string> Requests { get; } = new List<string>();
 
+		// For tests: the user cancels the feed and request dialogs, which then answer with an empty text.
+		public static bool CancelDialogs { get; set; }
+
 		// For tests: signed out, not initialised, nothing recorded.
 		public static void Reset()
 		{
@@ -59,6 +62,7 @@ namespace Facebook
 			IsLoggedIn = false;
 			UserId = null;
 			nextId = 1;
+			CancelDialogs = false;
 			Feeds.Clear();
 			Requests.Clear();
 		}
@@ -98,6 +102,10 @@ namespace Facebook
 				Fail("Facebook feed failed: not logged in", callback);
 				return;
 			}
+			if (Cancelled("feed", callback))
+			{
+				return;
+			}
 			string id = UserId + "_" + NewId();
 			Feeds.Add(new FeedPost(id, link, linkName, linkCaption, linkDescription, picture));
 			UnityEngine.Debug.Log("Facebook feed posted " + id + ": " + linkCaption);
@@ -109,6 +117,10 @@ namespace Facebook
 			if (!IsLoggedIn)
 			{
 				Fail("Facebook app request failed: not logged in", callback);
+				return;
+			}
+			if (Cancelled("app request", callback))
+			{
 				return;
 			}
 			string id = NewId();
@@ -135,6 +147,19 @@ namespace Facebook
 			{
 				callback(new FBResult(JsonSerializer.Serialize(text)));
 			}
+		}
+
+		private static bool Cancelled(string dialog, FacebookDelegate callback)
+		{
+			if (CancelDialogs)
+			{
+				UnityEngine.Debug.Log("Facebook " + dialog + " cancelled");
+				if (callback != null)
+				{
+					callback(new FBResult(""));
+				}
+			}
+			return CancelDialogs;
 		}
 
 		private static void Fail(string error, FacebookDelegate callback)

@@ -59,11 +59,19 @@ public class EndTests
 		Assert.Equal(kills, Play.Score.countKilledEnemies);
 		Assert.Empty(Engine.Exceptions);
 
-		foreach (var (level, fight, hits) in new[] { ("Level_2", GameState.BOSS_LEVEL_2, 130), ("Level_3", GameState.BOSS_LEVEL_3, 150) })
+		foreach (var (level, fight, hits) in new[] { ("Level_1", GameState.BOSS_LEVEL_1, 101), ("Level_2", GameState.BOSS_LEVEL_2, 130), ("Level_3", GameState.BOSS_LEVEL_3, 150) })
 		{
 			game = Play.Start(level);
 			SkipWaves();
 			Until(game, () => Play.State == fight, 5f);
+			Play.Score.score = 30;
+			UnityEngine.Object.Instantiate(((dynamic)Play.Find<BossBehaviourBase>()).bossBullet[0], Play.Player.transform.position + new Vector3(1f, 0f, 0f), Quaternion.identity);
+			game.Frames(10);
+			Assert.Equal(0, Play.Score.score);
+			Play.Score.score = 30;
+			Play.Player.transform.position = Play.Find<BossBehaviourBase>().transform.position;
+			game.Frames(2);
+			Assert.Equal(0, Play.Score.score);
 			kills = Play.Score.countKilledEnemies;
 			Play.Find<BossBehaviourBase>().countHit = hits;
 			Until(game, () => Play.State == GameState.GAME_OVER, 5f);
@@ -212,6 +220,12 @@ public class EndTests
 		Assert.True(PlayerPrefs.GetInt("GetScore") > 0);
 		Assert.Contains("{\"id\":\"" + post.Id + "\"}", Play.Output);
 		Assert.Contains("Adiciona", Play.Output.Split('\n').Select(line => line.Trim()));
+		FB.CancelDialogs = true;
+		game.Tap(3f, -2f);
+		game.Frames(1);
+		Assert.Single(FB.Feeds);
+		Assert.Contains("Nao Adiciona", Play.Output);
+		Assert.Empty(Engine.Exceptions);
 
 		game = Play.Start("Start_Menu");
 		game.Frames(1);
@@ -220,6 +234,10 @@ public class EndTests
 		Assert.True(FB.IsLoggedIn);
 		Assert.Equal(new[] { "Invite your friends and earn scores!" }, FB.Requests);
 		Assert.Empty(FB.Feeds);
+		FB.CancelDialogs = true;
+		game.Tap(0f, -4f);
+		game.Frames(1);
+		Assert.Single(FB.Requests);
 		Assert.Empty(Engine.Exceptions);
 	}
 

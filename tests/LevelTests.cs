@@ -114,6 +114,8 @@ public class LevelTests
 		Assert.True(player.canUseSpecialBullet_1);
 		game.Hold(0.8f, "X");
 		Assert.Equal(1, Play.Count<SpecialBullet_1Behaviour>());
+		Assert.Single(Regex.Matches(Play.Output, "Sound: combo1"));
+		Assert.Equal(270f, GameObject.Find("combo_flash(Clone)").transform.rotation.eulerAngles.z, 3);
 		Assert.Equal(0, Play.Score.countChocolateEggsSpecialBar);
 
 		Play.Score.countChocolateEggsSpecialBar = 69;
@@ -155,6 +157,15 @@ public class LevelTests
 		Assert.True(first == null);
 		Assert.Equal(1, Play.Score.countBlue);
 		Assert.True(Play.Score.countKilledEnemies >= 1);
+
+		bomb = Play.Spawn("EnemyBomb", 6f, -4f).GetComponent<EnemyBombBehaviour>();
+		bomb.smooth = 0f;
+		Transform bar = bomb.GetComponentInChildren<HealthBar>().foreground.transform;
+		game.Hold(1.1f);
+		Assert.Equal(6f, bar.localScale.x);
+		game.Hold(3.1f);
+		Assert.True(bomb == null);
+		Assert.Equal(0, Play.Score.countBombs);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -198,9 +209,15 @@ public class LevelTests
 		Assert.False(player.usingForceCamp);
 		game.Frames(20);
 		Assert.False(player.forceCamp.activeSelf);
+		Play.Score.score = 5;
 		Play.Spawn("EnemyBlu", -4f, 0f);
 		game.Frames(2);
 		Assert.Equal(1, PlayerPrefs.GetInt("CountLife"));
+		Assert.Equal(0, Play.Score.score);
+		Play.Score.score = 15;
+		Play.Spawn("EnemyRed", -4f, 0f);
+		game.Frames(2);
+		Assert.Equal(0, Play.Score.score);
 	}
 
 	[Fact]

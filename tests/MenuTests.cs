@@ -1,3 +1,4 @@
+using System.Globalization;
 using GooglePlayGames;
 using UnityEngine;
 using Xunit;
@@ -39,8 +40,13 @@ public class MenuTests
 	[Fact]
 	public void Credits()
 	{
+		CultureInfo device = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		Host game = Play.Start("Start_Menu");
 		Transform credits = GameObject.Find("credits").transform;
+		game.Frames(1);
+		CultureInfo.CurrentCulture = device;
+		Assert.Equal(0.9257308f, credits.position.x);
 		game.Tap(3f, -4f);
 		game.Frames(1);
 		Assert.Equal(GameState.CREDITS, Play.State);

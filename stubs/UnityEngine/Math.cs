@@ -214,6 +214,7 @@ namespace UnityEngine
 		public const float Deg2Rad = PI / 180f;
 
 		public static float Abs(float f) { return Math.Abs(f); }
+		public static int Max(int a, int b) { return Math.Max(a, b); }
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }

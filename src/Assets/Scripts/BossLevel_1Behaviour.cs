@@ -437,7 +437,7 @@ public class BossLevel_1Behaviour : BossBehaviourBase {
 
 			if(scoreCounter.score > 0){
 
-				scoreCounter.score -= 50;
+				scoreCounter.score = Mathf.Max(scoreCounter.score - 50, 0);
 
 				Instantiate(showHitScore[1],transform.position,transform.rotation);
 			}

@@ -531,7 +531,7 @@ public class BossLevel_3Behaviour : BossBehaviourBase
 				SoundManager.PlaySound(SoundState.HIT_PLAYER);
 				if (scoreCounter.score > 0)
 				{			
-					scoreCounter.score -= 50;
+					scoreCounter.score = Mathf.Max(scoreCounter.score - 50, 0);
 					Instantiate(showHitScore[1], transform.position, transform.rotation);
 				}
 			}

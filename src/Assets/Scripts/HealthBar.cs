@@ -21,7 +21,7 @@ public class HealthBar : MonoBehaviour
 		void Update ()
 		{
 				if (GameController.GameControllerProperties.GetCurrentGameState () == GameState.PLAY) {
-						if (foreground.transform.localScale.x < 0.0f) {
+						if (foreground.transform.localScale.x <= 0.0f) {
 								GetComponent<CircleCollider2D> ().enabled = true;
 								canExplode = true;
 						}
@@ -45,7 +45,7 @@ public class HealthBar : MonoBehaviour
 
 						float foregroundHeight = foreground.transform.localScale.y;
 
-						foreground.transform.localScale = new Vector2 (foregroundWidth - x, foregroundHeight);
+						foreground.transform.localScale = new Vector2 (foregroundWidth, foregroundHeight);
 				}
 
 				if (maxTime > 12.0f) {
@@ -62,7 +62,7 @@ public class HealthBar : MonoBehaviour
 						scoreCounter.countLife--;
 
 						if (scoreCounter.score > 0) {
-								scoreCounter.score -= 50;
+								scoreCounter.score = Mathf.Max (scoreCounter.score - 50, 0);
 						}
 
 						if (scoreCounter.life [0].activeSelf) {

@@ -289,7 +289,6 @@ public class PlayerBehaviour : MonoBehaviour
                 if (canUseSpecialBullet_1)
                 {
                     GetComponentInChildren<Animator>().SetTrigger("CanShot");
-                    SoundManager.PlaySound(SoundState.COMBO_1);
                     ShotCombo1();
                     canResetSpecialBar = true;
                     canUseSpecialBullet_1 = false;
@@ -374,7 +373,7 @@ public class PlayerBehaviour : MonoBehaviour
     {
         SoundManager.PlaySound(SoundState.COMBO_1);
         Instantiate(bullet[1], bulletPosition[0].position, Quaternion.identity);
-        Instantiate(playerParticles[1], new Vector3(bulletPosition[0].position.x - 0.2f, bulletPosition[0].position.y, bulletPosition[0].position.z), Quaternion.EulerAngles(0, 0, -90f));
+        Instantiate(playerParticles[1], new Vector3(bulletPosition[0].position.x - 0.2f, bulletPosition[0].position.y, bulletPosition[0].position.z), Quaternion.Euler(0, 0, -90f));
     }
 
     public void ShotBullet()

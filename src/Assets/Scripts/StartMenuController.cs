@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class StartMenuController : MonoBehaviour
 {
@@ -121,13 +122,13 @@ public class StartMenuController : MonoBehaviour
 
 		void AdjustScreenRatio ()
 		{
-				if (GameController.GameControllerProperties.GetCurrentAspectRatio ().ToString ("F1") == "1.5") {
+				if (GameController.GameControllerProperties.GetCurrentAspectRatio ().ToString ("F1", CultureInfo.InvariantCulture) == "1.5") {
 						credits.transform.position = new Vector2 (-0.5108597f, credits.transform.position.y);
-				} else if (GameController.GameControllerProperties.GetCurrentAspectRatio ().ToString ("F1") == "1.6") {
+				} else if (GameController.GameControllerProperties.GetCurrentAspectRatio ().ToString ("F1", CultureInfo.InvariantCulture) == "1.6") {
 						credits.transform.position = new Vector2 (0f, credits.transform.position.y);
-				} else if (GameController.GameControllerProperties.GetCurrentAspectRatio ().ToString ("F1") == "1.7") {
+				} else if (GameController.GameControllerProperties.GetCurrentAspectRatio ().ToString ("F1", CultureInfo.InvariantCulture) == "1.7") {
 						credits.transform.position = new Vector2 (0.5f, credits.transform.position.y);
-				} else if (GameController.GameControllerProperties.GetCurrentAspectRatio ().ToString ("F1") == "1.8") {
+				} else if (GameController.GameControllerProperties.GetCurrentAspectRatio ().ToString ("F1", CultureInfo.InvariantCulture) == "1.8") {
 						credits.transform.position = new Vector2 (0.9257308f, credits.transform.position.y);
 				}
 		}

@@ -50,7 +50,7 @@ public class EnemySimpleBulletBehaviour : BulletBehaviourBase {
 					SoundManager.PlaySound(SoundState.HIT_PLAYER);
 					if(scoreCounter.score>0)
 					{
-						scoreCounter.score-=10;
+						scoreCounter.score = Mathf.Max(scoreCounter.score - 10, 0);
 						Instantiate(showHitScore[0],myTransform.position,this.transform.rotation);
 					}
 					

@@ -80,7 +80,7 @@ public class FacebookBehaviour
 		if(result != null)
 		{
 			Debug.Log(result.Text);
-			if(dict["id"] != null)
+			if(dict != null && dict["id"] != null)
 			{
 				Debug.Log("Adiciona");
 			}
@@ -96,7 +96,7 @@ public class FacebookBehaviour
 		get_data = result.Text;
 		var dict = Facebook.MiniJSON.Json.Deserialize(get_data) as IDictionary;
 
-		if(result != null && dict["request"] != null)
+		if(result != null && dict != null && dict["request"] != null)
 		{
 
 		}

@@ -28,6 +28,7 @@ public class AdManager : MonoBehaviour
 
     public bool CheckIsReady()
     {
+        isReady = false;
         if (Advertisement.IsReady("rewardedVideoZone"))
         {
             isReady = true;

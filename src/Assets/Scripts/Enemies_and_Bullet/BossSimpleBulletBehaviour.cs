@@ -42,7 +42,7 @@ public class BossSimpleBulletBehaviour : BulletBehaviourBase
 					SoundManager.PlaySound(SoundState.HIT_PLAYER);
 					if (scoreCounter.score > 0)
 					{			
-						scoreCounter.score -= 50;
+						scoreCounter.score = Mathf.Max(scoreCounter.score - 50, 0);
 						Instantiate(showHitScore[0], myTransform.position, transform.rotation);
 					}
 				}

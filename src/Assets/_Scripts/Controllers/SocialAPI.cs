@@ -90,10 +90,12 @@ public class SocialAPI
 		{
 			if(scoreInGame > UnityEngine.PlayerPrefs.GetInt("GetScoreGPG"))
 			{
-				UnityEngine.PlayerPrefs.SetInt("GetScoreGPG", scoreInGame);
-
 				UnityEngine.Social.Active.ReportScore(scoreInGame, scoresLeaderBoard, (bool success) => 
 				{
+					if(success)
+					{
+						UnityEngine.PlayerPrefs.SetInt("GetScoreGPG", scoreInGame);
+					}
 				});
 			}
 		}
@@ -106,10 +108,12 @@ public class SocialAPI
 		{
 			if(countKilledEnemies > UnityEngine.PlayerPrefs.GetInt("GetKilledEnemies"))
 			{
-				UnityEngine.PlayerPrefs.SetInt("GetKilledEnemies", countKilledEnemies);
-
 				Social.Active.ReportScore(countKilledEnemies, killedEnemiesLeaderBoard, (bool success) => 
 				{
+					if(success)
+					{
+						UnityEngine.PlayerPrefs.SetInt("GetKilledEnemies", countKilledEnemies);
+					}
 				});
 			}
 		}

@@ -87,7 +87,7 @@ public class EnemyBluBehaviour : EnemyBehaviourBase {
 					}
 					if(scoreCounter.score > 0)
 					{
-						scoreCounter.score+= - 10;
+						scoreCounter.score = Mathf.Max(scoreCounter.score - 10, 0);
 						Instantiate(showHitScore[0], myTransform.position, transform.rotation);	
 					}
 					PlayerPrefs.SetInt("IdAchievements", 3);

@@ -94,7 +94,7 @@ public class EnemyRedBehaviour : EnemyBehaviourBase {
 					}
 					if(scoreCounter.score > 0)
 					{
-						scoreCounter.score+= -20;
+						scoreCounter.score = Mathf.Max(scoreCounter.score - 20, 0);
 						Instantiate(showHitScore[0], myTransform.position, transform.rotation);	
 					}
 					PlayerPrefs.SetInt("IdAchievements", 3);

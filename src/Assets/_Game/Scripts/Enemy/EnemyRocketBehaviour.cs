@@ -77,7 +77,7 @@ public class EnemyRocketBehaviour : EnemyBehaviourBase {
 					}
 					if(scoreCounter.score > 0)
 					{
-						scoreCounter.score+= -25;
+						scoreCounter.score = Mathf.Max(scoreCounter.score - 25, 0);
 						Instantiate(showHitScore[0], myTransform.position, transform.rotation);	
 					}
 					PlayerPrefs.SetInt("IdAchievements", 3);
